@@ -1,0 +1,3 @@
+<%@ Control Language="C#" Inherits="FT.ClientIdSearch" %>
+Client Id <asp:TextBox ID="txtClientId" runat="server" />
+Group Id <asp:DropDownList ID="ddlGroupId" runat="server" />
