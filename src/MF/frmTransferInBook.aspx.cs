@@ -372,7 +372,7 @@ public partial class MF_frmTransferInBook : FT.BasePage
         }
         catch (Exception ex)
         {
-            ErrorLog.WriteLog("frmTransferInBook.aspx", "grdTIBook_RowDataBound", GenericConfigManager.EXCEPTION_STACKTRACE_STATUS, ex);
+            ErrorLog.WriteLog("frmTransferInBook.aspx", "btnCancelOrders_Click", GenericConfigManager.EXCEPTION_STACKTRACE_STATUS, ex);
         }
     }
 
