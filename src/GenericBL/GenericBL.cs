@@ -12,8 +12,7 @@ namespace FT.GenericBL
     public enum CategoryDetails
     {
         BROKER = 1,
-        MARCHANT_BROKER = 2,
-        CLIENT = 3
+        MARCHANT_BROKER = 2
     }
 
     public class GenericResponse
