@@ -245,17 +245,17 @@ public partial class MF_frmTransferInBook : FT.BasePage
             {
                 DataRowView rowview = (DataRowView)e.Row.DataItem;
                 // Attach the event handler for the Select Checkbox
-                CheckBox chkSelect = (CheckBox)e.Row.Cells[0].FindControl("chk");
+                CheckBox chkSelect = (CheckBox)e.Row.Cells[VAL_CANCEL_INDEX].FindControl("chk");
                 chkSelect.Attributes.Add("onclick", "javascript:return MarkCancelAll(this);");
 
-                LinkButton lnkView = (LinkButton)e.Row.Cells[4].FindControl("lnkView");
+                LinkButton lnkView = (LinkButton)e.Row.Cells[VAL_VIEW_INDEX].FindControl("lnkView");
                 // The view link shows the form number. Its CommandArgument is the row index that
                 // RowCommand uses to read DataKeys.
                 lnkView.Text = e.Row.Cells[VAL_FORM_NO_INDEX].Text;
                 lnkView.CommandArgument = Convert.ToString(e.Row.RowIndex);
             
-                // Rows with status 5 cannot be opened.
-                if (e.Row.Cells[VAL_STATUS_INDEX].Text == (5).ToString())
+                // Cancelled rows cannot be opened.
+                if (e.Row.Cells[VAL_STATUS_INDEX].Text == MFManager.STATUS_CANCELLED.ToString())
                 {
                     lnkView.Enabled = false;
                 }
