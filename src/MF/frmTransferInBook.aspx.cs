@@ -142,7 +142,7 @@ public partial class MF_frmTransferInBook : FT.BasePage
             userGroupId = groupId;
         }
 
-        string mfConString = (SessionManager.GetLoggedinUser.UserInfo).MFConString;
+        string mfConString = SessionManager.GetLoggedinUser.UserInfo.MFConString;
 
         string fromDate = MFCommonMethods.ConvertToNormalDate(txtFromDate.Text);
         string toDate = MFCommonMethods.ConvertToNormalDate(txtToDate.Text);
@@ -237,13 +237,11 @@ public partial class MF_frmTransferInBook : FT.BasePage
                 // The loop starts at 1 to skip the select column, whose header holds the checkbox.
                 for (int index = 1; index < e.Row.Cells.Count; index++)
                 {
-                    string headerText = ResourceManager.GetCultureSpecificNames(e.Row.Cells[index].Text);
-                    e.Row.Cells[index].Text = headerText;
+                    e.Row.Cells[index].Text = ResourceManager.GetCultureSpecificNames(e.Row.Cells[index].Text);
                 }
             }
             if (e.Row.RowType == DataControlRowType.DataRow)
             {
-                DataRowView rowview = (DataRowView)e.Row.DataItem;
                 // Attach the event handler for the Select Checkbox
                 CheckBox chkSelect = (CheckBox)e.Row.Cells[VAL_CANCEL_INDEX].FindControl("chk");
                 chkSelect.Attributes.Add("onclick", "javascript:return MarkCancelAll(this);");
@@ -319,7 +317,7 @@ public partial class MF_frmTransferInBook : FT.BasePage
     {
         try
         {          
-            string mfConString = (SessionManager.GetLoggedinUser.UserInfo).MFConString;
+            string mfConString = SessionManager.GetLoggedinUser.UserInfo.MFConString;
             string uniqueId = string.Empty;
             // uniqueId stays empty for non-admin users.
             if (GenericConfigManager.IsAdminUser)
@@ -340,12 +338,9 @@ public partial class MF_frmTransferInBook : FT.BasePage
                     // The data keys are read in the same row order as the grid rows. Key 0 is the
                     // form number and key 1 is the transaction number.
                     DataKey key = grdTIBook.DataKeys[index];
-                    Object obj = null;
                     dr = cancelOrders.NewRow();
-                    obj = key.Values[0];
-                    dr["FormNo"] = obj.ToString().Trim();
-                    obj = key.Values[1];
-                    dr["TransNo"] = obj.ToString().Trim();                    
+                    dr["FormNo"] = key.Values[0].ToString().Trim();
+                    dr["TransNo"] = key.Values[1].ToString().Trim();
                     cancelOrders.Rows.Add(dr);
                 }
             }
@@ -353,9 +348,8 @@ public partial class MF_frmTransferInBook : FT.BasePage
             // case cancelOrders is empty.
             if (numRows > 0)
             {
-                GenericResponse genericResponse = new GenericResponse();
-                    // Cancel orders
-                genericResponse = MFManager.UpdateTransferInRequest(mfConString, (int)TransferInActions.ORDERCANCEL, null, cancelOrders, false, uniqueId);
+                // Cancel orders
+                GenericResponse genericResponse = MFManager.UpdateTransferInRequest(mfConString, (int)TransferInActions.ORDERCANCEL, null, cancelOrders, false, uniqueId);
 
                 if (genericResponse.ResponseStatus == true)
                 {
@@ -424,10 +418,8 @@ public partial class MF_frmTransferInBook : FT.BasePage
     //---------------------------------   
     private void SetACLRestrictions()
     {
-        bool isACLAllowed = false;
         // Cancel Orders
-        isACLAllowed = FT.ACLManager.IsACLAllowed((int)SingaporeMutualFunds.SGFT_MF_TRANSFERIN_CANCEL);
-        btnCancelOrders.Enabled = isACLAllowed;
+        btnCancelOrders.Enabled = FT.ACLManager.IsACLAllowed((int)SingaporeMutualFunds.SGFT_MF_TRANSFERIN_CANCEL);
     }
     #endregion
 
@@ -466,7 +458,6 @@ public partial class MF_frmTransferInBook : FT.BasePage
                     grdTIBook.Columns[VAL_STATUS_INDEX].Visible = false;
                     grdTIBook.Columns[VAL_REMARKS_INDEX].Visible = false;
 
-                    string companyName = String.Empty;
                     string fileName = "MFTransferInBook_" + System.DateTime.Now.ToString("ddMMMyyyy") + ".xls";
                     // The mso-number-format text setting tells Excel to keep these cells as text
                     // instead of reinterpreting them as numbers.
