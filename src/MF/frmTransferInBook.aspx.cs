@@ -76,12 +76,12 @@ public partial class MF_frmTransferInBook : FT.BasePage
 
     private void GetOrderStatusList()
     {
-        DataTable dtCTI = MFManager.GetOrderStatusList(CacheManager.GetMFMasterFromCache((int)MFCache.MFOrderStatusMaster, "MFOrderStatusMaster"), "OB");
-        if (dtCTI != null)
+        DataTable dtOrderStatus = MFManager.GetOrderStatusList(CacheManager.GetMFMasterFromCache((int)MFCache.MFOrderStatusMaster, "MFOrderStatusMaster"), "OB");
+        if (dtOrderStatus != null)
         {
-            if (dtCTI.Rows.Count > 0)
+            if (dtOrderStatus.Rows.Count > 0)
             {
-                ddlOrderStatus.DataSource = dtCTI;
+                ddlOrderStatus.DataSource = dtOrderStatus;
                 ddlOrderStatus.DataTextField = "sErrorDescription";
                 ddlOrderStatus.DataValueField = "sErrorCode";
                 ddlOrderStatus.DataBind();
